@@ -28,7 +28,6 @@ public class Level  {
 	/// </summary>
 	private static int maxScore = 0;
 
-	private int initialScore;
 	private int currentTierTarget = 15;
 	private int spawnScore = 0;
 	private int spawnLevel = 1;
@@ -88,7 +87,7 @@ public class Level  {
 
 	public int Xp {
 	  get {
-			return score - scoreToLevel [CurrentLevel - 1];
+			return score + spawnScore - scoreToLevel [CurrentLevel - 1];
 	  }
 	}
 
@@ -117,12 +116,12 @@ public class Level  {
 		return maxScore;
 	}
 	/// <summary>
-	/// Returns the first index whose threshold is above the score, which is the 1-based level; 0
-	/// points gives level 1.
+	/// Returns the first index whose threshold is above the score plus the spawn's score, which is
+	/// the 1-based level; 0 points gives level 1.
 	/// </summary>
 	private int GetLevelFromPoints(int score)
 	{
-		score += initialScore;
+		score += spawnScore;
 		for (int i = 1; i < scoreToLevel.Length; i++)
 		{
 			if (scoreToLevel[i] > score)
@@ -181,7 +180,7 @@ public class Level  {
 	}
 
 	/// <summary>
-	/// Does not reset initialScore, spawnScore or the static maxScore.
+	/// Does not reset the static maxScore.
 	/// </summary>
 	public void Initialize ()
 	{
@@ -189,5 +188,6 @@ public class Level  {
 		CurrentLevel = 1;
 		currentTierTarget = 15;
 		availableUpgrades = 0;
+		spawnScore = 0;
 	}
 }

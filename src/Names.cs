@@ -70,7 +70,14 @@ public class Names
                 indices.Add(i);
             }
 
-            indices.Sort((a,b)=> 1 - (2 * UnityEngine.Random.Range(0,2)));
+            // Fisher-Yates shuffle: every order is equally likely, and nothing can throw.
+            for (int i = indices.Count - 1; i > 0; i--)
+            {
+                int j = UnityEngine.Random.Range(0, i + 1);
+                int swap = indices[i];
+                indices[i] = indices[j];
+                indices[j] = swap;
+            }
         }
 
         string result;
