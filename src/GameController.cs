@@ -180,7 +180,7 @@ public class GameController : MonoBehaviour
 
         TankView tankView = TankViewFactory.CreateTank(type, controller.Skills);
         controller.TankView = tankView;
-        // The proxies let hits on the view's colliders reach this controller and its health.
+        // The proxies let hits on the view's colliders reach this controller, its health and its body.
         tankView.GetComponentInChildren<TankControllerProxy>().tankController = controller;
         foreach (var weapon in tankView.Weapons)
         {
@@ -190,6 +190,7 @@ public class GameController : MonoBehaviour
 
         Health health = tankInstance.GetComponent<Health>();
         tankView.GetComponentInChildren<HealthProxy>().health = health;
+        tankView.GetComponentInChildren<RigidbodyProxy>().RB = tankInstance.GetComponent<Rigidbody2D>();
         // Health must be initialized after Skills.Init, since max health depends on the skills.
         health.Initialize(controller.GetMaxHealth(), controller.GetMaxHealth());
         health.Died += OnTankDied;
