@@ -94,10 +94,11 @@ public static class Play
         return shape;
     }
 
-    /// <summary>Clears the arena around a point, so a test sees only what it places.</summary>
-    public static void Clear(Vector3 at, float radius = 12)
+    /// <summary>Clears the arena around a tank, so a test sees only what it places.</summary>
+    public static void Clear(Component around, float radius = 12)
     {
-        foreach (var body in All<Health>().Where(b => (b.transform.position - at).magnitude < radius && !b.GetComponent<UserInput>()))
+        var at = around.transform.position;
+        foreach (var body in All<Health>().Where(b => (b.transform.position - at).magnitude < radius && b.gameObject != around.gameObject))
         {
             body.transform.position += new Vector3(200, 200);
         }

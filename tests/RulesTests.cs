@@ -112,7 +112,7 @@ public class RulesTests
     {
         Play.Game();
         var tank = Play.Spawn();
-        Play.Clear(tank.transform.position);
+        Play.Clear(tank);
         var weapon = tank.TankView.Weapons.Single();
         Assert.Equal(1f, weapon.GetReloadTime(), 3);
         var start = tank.transform.position;

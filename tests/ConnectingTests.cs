@@ -1,0 +1,100 @@
+using System.IO;
+using System.Linq;
+using AppodealAds.Unity.Api;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The "connecting" scene, against the settings-host stand-in.
+/// </summary>
+public class ConnectingTests
+{
+    [Fact]
+    public void ConnectsOrOffersRetry()
+    {
+        Play.Start(serve: null);
+        Assert.Contains("text Connecting/Status: Connecting...", Play.Screen);
+        Play.Do("wait 3");
+        Assert.Equal("connecting", Engine.SceneName);
+        Assert.Contains("text Connecting/Status: Check your internet connection and try again", Play.Screen);
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(folder, "online.txt"), "maintenance");
+        Play.Serve(folder);
+        Play.Do("click Retry");
+        Assert.DoesNotContain("button RetryButton", Play.Screen);
+        Play.Do("wait 3");
+        Assert.Contains("button RetryButton [Retry]", Play.Screen);
+        Play.Serve("online");
+        Play.Do("click Retry", "wait 3");
+        Assert.Equal("game", Engine.SceneName);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void UpdateNoticeOpensTheStoredUrl()
+    {
+        var prefs = Path.GetTempFileName();
+        File.Delete(prefs);
+        Play.Start(prefs: prefs, serve: "redirect");
+        Assert.Contains("dialog: Good news! New update available! Download NOW!. [OK]", Play.Screen);
+        Play.Do("wait 3");
+        Assert.Equal("connecting", Engine.SceneName);
+        Play.Do("click OK");
+        Assert.Contains("OpenURL: market://details?id=com.example.tanks.v2", Engine.Printed);
+        Assert.Null(PlatformDialog.Open);
+
+        Play.Start(prefs: prefs, serve: null);
+        Assert.NotNull(PlatformDialog.Open);
+
+        Play.Start(prefs: prefs, serve: "online");
+        Assert.Null(PlatformDialog.Open);
+        Assert.False(PlayerPrefs.HasKey("redirectUrl"));
+        Play.Start(prefs: prefs, serve: null);
+        Assert.Null(PlatformDialog.Open);
+    }
+
+    [Theory]
+    [InlineData("online", 129, "example-network")]
+    [InlineData("noads", 0, null)]
+    [InlineData(null, 131, null)]
+    public void AdSettingsDecideTheAdTypesAndNetworks(string folder, int types, string leftOut)
+    {
+        Play.Start(serve: folder);
+        Assert.Equal(types, Appodeal.LoadedTypes);
+        Assert.Equal(leftOut == null ? new string[0] : new[] { leftOut }, Appodeal.DisabledNetworks);
+    }
+
+    [Fact]
+    public void FullscreenAdShowsWhenTheNamePanelOpens()
+    {
+        Play.Start();
+        Play.Do("wait 3");
+        Assert.Contains("Appodeal: show ad types 129", Engine.Printed);
+        Assert.Contains("Android: com.example.tanks.CustomApplication.showAd()", Engine.Printed);
+    }
+
+    [Fact]
+    public void TuneCountsASessionAtStartAndAtEachReturn()
+    {
+        Play.Start();
+        Assert.Equal(1, TuneSDK.Tune.Sessions);
+        Play.Do("pause");
+        Assert.Equal(1, TuneSDK.Tune.Sessions);
+        Play.Do("resume");
+        Assert.Equal(2, TuneSDK.Tune.Sessions);
+    }
+
+    [Fact]
+    public void EveryAnalyticsEventArrives()
+    {
+        Play.Start();
+        Play.Do("wait 3", "type Ann", "click OK", "wait 5", "click Menu", "click Share Via", "click Rate");
+        var tank = Play.Player;
+        tank.Level.Score = 800;
+        Play.Do("click TwinTank");
+        tank.Health.ApplyDamage(10000);
+        Assert.Equal(new[] { "Connecting/connecting", "createPlayer/Ann", "Ping/ping", "menu/share", "Button/Share", "Rate/Rate", "TankUpgradeClass/Twin", "playerDied/died" },
+            GoogleAnalytics.instance.Events);
+        Play.NoErrors();
+    }
+}
