@@ -229,4 +229,95 @@ public class GameTests
         Assert.Same(bot, bot.TankView.GetComponent<TankControllerProxy>().GetTankController());
         Play.NoErrors();
     }
+
+    [Fact]
+    public void HealthTakesBodyDamageRegeneratesAndShowsABarWhileAlive()
+    {
+        Play.Game();
+        var tank = Play.Spawn();
+        Play.Do("wait 5");
+        Play.Clear(tank);
+        var hexagon = Play.Shape(tank.transform.position + new Vector3(1.2f, 0), MobType.Types.Hexagon).GetComponent<Health>();
+        var neighbour = Play.Shape(tank.transform.position + new Vector3(2.3f, 0)).GetComponent<Health>();
+        Engine.Run(0.3f);
+        Assert.InRange(hexagon.HealthPoints, 90, 110);
+        Assert.InRange(tank.Health.HealthPoints, 93, 96);
+        Assert.Equal(10, neighbour.HealthPoints);
+        var bar = Play.All<HealthBarFollow>().Single(b => b.Health == hexagon);
+        var onScreen = Camera.main.WorldToScreenPoint(hexagon.transform.position);
+        Assert.True((bar.transform.position - onScreen).magnitude < 20);
+        Assert.Contains("slider HealthBar(Clone)/Slider", Play.Screen);
+        hexagon.transform.position += new Vector3(3, 0);
+        var hurt = tank.Health.HealthPoints;
+        Engine.Run(1);
+        Assert.Equal(hurt + 1, tank.Health.HealthPoints, 1);
+        Assert.True((bar.transform.position - onScreen).magnitude > 80);
+        hexagon.ApplyDamage(1000);
+        Engine.Run(0.1f);
+        Assert.True(bar == null);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void DeathReopensThePanelAtHalfTheLevelAndTheNewTankKeepsIt()
+    {
+        Play.Game();
+        var tank = Play.Spawn("Ann");
+        tank.Level.Score = 300;
+        tank.Health.ApplyDamage(1e6f);
+        Engine.Frame();
+        Assert.Contains("text ChooseNamePanel/YouWillSpawnAt: You will spawn at level 5", Play.Screen);
+        var again = Play.Spawn("Bob");
+        Assert.Equal(5, again.Level.CurrentLevel);
+        again.Level.Score = 10;
+        Assert.Equal(5, again.Level.CurrentLevel);
+        Assert.Contains("text PlayerStats/LevelText: Lvl 5 Tank", Play.Screen);
+        Assert.Contains("slider PlayerStats/LevelSlider: 10 of 26", Play.Screen);
+
+        var bot = Play.Bots[0];
+        var label = Play.All<OtherPlayersStatsView>().Single(l => l.Target == bot.transform);
+        bot.Health.ApplyDamage(1e6f);
+        Engine.Frame();
+        Assert.True(label == null);
+        Assert.Equal(15, Play.All<OtherPlayersStatsView>().Length);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void ScoreboardListsTheTopTenAndTheArrowPointsAtTheLeader()
+    {
+        Play.Game();
+        var bots = Play.Bots;
+        var leader = bots[3];
+        leader.Level.Score = 10000000;
+        bots[4].Level.Score = 5000000;
+        bots[5].Level.Score = 1234567;
+        leader.transform.position = Camera.main.transform.position + new Vector3(30, 0);
+        Engine.Run(0.05f);
+        var bars = Play.All<ScoreboardView>().Single().scoreBars;
+        var best = bots.OrderByDescending(b => b.Level.Score).ThenByDescending(b => b.Level.Id).Take(10).ToArray();
+        Assert.Equal(best.Select(b => b.Level.Name), bars.Select(b => b.Text.text.Substring(0, b.Text.text.LastIndexOf(" - "))));
+        Assert.Equal(new[] { "10m", "5m", "1.2m" }, bars.Take(3).Select(b => b.Text.text.Split(" - ").Last()));
+        Assert.Equal(new[] { 100f, 50f, 12f }, bars.Take(3).Select(b => b.Slider.value));
+        Assert.Contains("leader arrow at (1228.80, 360.00) turned 270", Play.Screen);
+        leader.transform.position = Camera.main.transform.position + new Vector3(3, 0);
+        Engine.Frame();
+        Assert.Contains("leader arrow hidden", Play.Screen);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void BotLabelsFollowTheirBots()
+    {
+        Play.Game();
+        var bot = Play.Bots[0];
+        bot.transform.position = Camera.main.transform.position + new Vector3(2, 1);
+        Engine.Frame();
+        var labels = Play.All<OtherPlayersStatsView>();
+        Assert.Equal(15, labels.Length);
+        var label = labels.Single(l => l.Target == bot.transform);
+        Assert.Equal(bot.Level.Name, label.Nickname.text);
+        Assert.Equal(new Vector2(640 + 72, 360 + 36), (Vector2)label.transform.position);
+        Assert.Contains("text PlayerLabel(Clone)/Nickname at (712.00, 396.00): " + bot.Level.Name, Play.Screen);
+    }
 }
