@@ -45,7 +45,8 @@ public class ClassAndAppTests
     {
         Play.Game();
         var tank = Play.Spawn();
-        Play.Clear(tank, 200);
+        Play.Clear(tank);
+        Play.Do("wait 6");
         Play.All<GameController>().Single().ClassUpgradePanel.OnTypeClicked(Types.Overseer);
         Assert.IsType<OverseerTankView>(tank.TankView);
         var aim = tank.GetComponent<UserInput>().aim;

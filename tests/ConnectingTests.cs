@@ -88,8 +88,10 @@ public class ConnectingTests
     public void EveryAnalyticsEventArrives()
     {
         Play.Start();
-        Play.Do("wait 3", "type Ann", "click OK", "wait 5", "click Menu", "click Share Via", "click Rate");
+        Play.Do("wait 3", "type Ann", "click OK");
         var tank = Play.Player;
+        Play.Clear(tank);
+        Play.Do("wait 5", "click Menu", "click Share Via", "click Rate");
         tank.Level.Score = 800;
         Play.Do("click TwinTank");
         tank.Health.ApplyDamage(10000);

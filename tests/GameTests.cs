@@ -107,12 +107,13 @@ public class GameTests
     {
         Play.Game();
         var tank = Play.Spawn();
-        Play.Clear(tank);
+        var bot = Play.Bots.First(b => b.Skills.BodyDamage.Value == 0);
+        Play.Clear(tank, bot);
+        bot.transform.position = tank.transform.position + new Vector3(0, 20);
         var rectangle = Play.Shape(tank.transform.position + new Vector3(2, 0));
         Play.Do("look 1 0", "wait 1", "look 0 0");
         Assert.False(rectangle.gameObject.activeSelf);
         Assert.Equal(10, tank.Level.Score);
-        var bot = Play.Bots[0];
         bot.Level.Score = 500;
         bot.transform.position = tank.transform.position + new Vector3(1.4f, 0);
         bot.Health.HealthPoints = 0.5f;
@@ -165,9 +166,9 @@ public class GameTests
     {
         Play.Game();
         var bot = Play.Bots[0];
-        Play.Clear(bot);
-        var shape = Play.Shape(bot.transform.position + new Vector3(4, 0));
         var other = Play.Bots[1];
+        Play.Clear(bot, other);
+        var shape = Play.Shape(bot.transform.position + new Vector3(4, 0));
         other.transform.position = bot.transform.position + new Vector3(0, 5);
         Engine.Run(0.1f);
         Assert.Equal(new[] { shape }, bot.Sensor.Mobs);
@@ -188,11 +189,14 @@ public class GameTests
         var behaviour = typeof(AIManager).GetField("currentBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         Assert.IsType<EmptyBehaviour>(behaviour.GetValue(bot.GetComponent<AIManager>()));
         Play.Clear(bot);
-        Engine.Run(4.1f);
+        Engine.Run(2.1f);
         Assert.Equal("ExploreBehaviour", behaviour.GetValue(bot.GetComponent<AIManager>()).GetType().Name);
-        Play.Clear(bot);
-        Play.Shape(bot.transform.position + new Vector3(3, 0));
-        Engine.Run(4.1f);
+        var shape = Play.Shape(bot.transform.position);
+        for (int frame = 0; frame < 200 && behaviour.GetValue(bot.GetComponent<AIManager>()).GetType().Name == "ExploreBehaviour"; frame++)
+        {
+            shape.transform.position = bot.transform.position + new Vector3(3, 0);
+            Engine.Frame();
+        }
         Assert.Equal("GrindBehaviour", behaviour.GetValue(bot.GetComponent<AIManager>()).GetType().Name);
         Play.NoErrors();
     }
@@ -203,7 +207,7 @@ public class GameTests
         Play.Game();
         var tank = Play.Spawn();
         var bot = Play.Bots[0];
-        Play.Clear(bot);
+        Play.Clear(bot, tank);
         tank.transform.position = bot.transform.position + new Vector3(-6, -0.3f);
         tank.TankView.Weapons[0].Shoot();
         var start = bot.transform.position;
@@ -235,8 +239,8 @@ public class GameTests
     {
         Play.Game();
         var tank = Play.Spawn();
-        Play.Do("wait 5");
         Play.Clear(tank);
+        Play.Do("wait 5");
         var hexagon = Play.Shape(tank.transform.position + new Vector3(1.2f, 0), MobType.Types.Hexagon).GetComponent<Health>();
         var neighbour = Play.Shape(tank.transform.position + new Vector3(2.3f, 0)).GetComponent<Health>();
         Engine.Run(0.3f);

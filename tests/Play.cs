@@ -38,6 +38,7 @@ public static class Play
         }
         UnityEngine.Random.InitState(7);
         Host.Start();
+        Do("move 0 0", "look 0 0");
     }
 
     /// <summary>Serves a folder of stubs/settings-server, or an empty one for "no answer".</summary>
@@ -94,13 +95,12 @@ public static class Play
         return shape;
     }
 
-    /// <summary>Clears the arena around a tank, so a test sees only what it places.</summary>
-    public static void Clear(Component around, float radius = 12)
+    /// <summary>Takes every other tank, shape and bullet out of the arena, so a test sees only what it places.</summary>
+    public static void Clear(params Component[] keep)
     {
-        var at = around.transform.position;
-        foreach (var body in All<Health>().Where(b => (b.transform.position - at).magnitude < radius && b.gameObject != around.gameObject))
+        foreach (var body in All<Health>().Where(b => !keep.Any(k => k.gameObject == b.gameObject)))
         {
-            body.transform.position += new Vector3(200, 200);
+            body.gameObject.SetActive(false);
         }
     }
 
