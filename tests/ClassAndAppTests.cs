@@ -85,14 +85,12 @@ public class ClassAndAppTests
     [Fact]
     public void MachineLanguageSetsLabelsAndLogoAndIsKept()
     {
-        var prefs = Path.GetTempFileName();
-        File.Delete(prefs);
-        Play.Start("ru_RU.UTF-8", prefs);
+        Play.Start("ru_RU.UTF-8");
         Assert.Contains("sprite Logo: logo_ru", Play.Screen);
         Play.Do("wait 3");
         Assert.Contains("text EnterButton/EnterLabel: ОК", Play.Screen);
         Assert.Contains("text ChooseNamePanel/YouWillSpawnAt: Вы возродитесь на уровне 1", Play.Screen);
-        Play.Start("de_DE.UTF-8", prefs);
+        Play.Start("de_DE.UTF-8", true);
         Assert.Contains("sprite Logo: logo_ru", Play.Screen);
         Play.Start("de_DE.UTF-8");
         Assert.Contains("sprite Logo: logo_de", Play.Screen);
@@ -124,9 +122,7 @@ public class ClassAndAppTests
     [Fact]
     public void StoredSettingsSurviveANewRun()
     {
-        var prefs = Path.GetTempFileName();
-        File.Delete(prefs);
-        Play.Start(prefs: prefs);
+        Play.Start();
         var stored = PrefsUtils.Instance;
         Assert.Equal(("level11", "level11", 1, true), (stored.CurrentLevel, stored.LastUnlocked, stored.HintsLeft, stored.Sound));
         stored.CurrentLevel = "level3";
@@ -134,7 +130,7 @@ public class ClassAndAppTests
         stored.HintsLeft = 4;
         stored.Sound = false;
         stored.Language = "de";
-        Play.Start("ru_RU.UTF-8", prefs);
+        Play.Start("ru_RU.UTF-8", true);
         Assert.Equal(("level3", "level5", 4, false, "de"), (stored.CurrentLevel, stored.LastUnlocked, stored.HintsLeft, stored.Sound, stored.Language));
     }
 

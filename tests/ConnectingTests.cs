@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using AppodealAds.Unity.Api;
@@ -17,7 +18,7 @@ public class ConnectingTests
         Play.Do("wait 3");
         Assert.Equal("connecting", Engine.SceneName);
         Assert.Contains("text Connecting/Status: Check your internet connection and try again", Play.Screen);
-        var folder = Directory.CreateTempSubdirectory().FullName;
+        var folder = Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "maintenance")).FullName;
         File.WriteAllText(Path.Combine(folder, "online.txt"), "maintenance");
         Play.Serve(folder);
         Play.Do("click Retry");
@@ -33,9 +34,7 @@ public class ConnectingTests
     [Fact]
     public void UpdateNoticeOpensTheStoredUrl()
     {
-        var prefs = Path.GetTempFileName();
-        File.Delete(prefs);
-        Play.Start(prefs: prefs, serve: "redirect");
+        Play.Start(serve: "redirect");
         Assert.Contains("dialog: Good news! New update available! Download NOW!. [OK]", Play.Screen);
         Play.Do("wait 3");
         Assert.Equal("connecting", Engine.SceneName);
@@ -43,13 +42,13 @@ public class ConnectingTests
         Assert.Contains("OpenURL: market://details?id=com.example.tanks.v2", Engine.Printed);
         Assert.Null(PlatformDialog.Open);
 
-        Play.Start(prefs: prefs, serve: null);
+        Play.Start(keepPrefs: true, serve: null);
         Assert.NotNull(PlatformDialog.Open);
 
-        Play.Start(prefs: prefs, serve: "online");
+        Play.Start(keepPrefs: true, serve: "online");
         Assert.Null(PlatformDialog.Open);
         Assert.False(PlayerPrefs.HasKey("redirectUrl"));
-        Play.Start(prefs: prefs, serve: null);
+        Play.Start(keepPrefs: true, serve: null);
         Assert.Null(PlatformDialog.Open);
     }
 

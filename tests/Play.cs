@@ -18,13 +18,14 @@ public static class Play
 {
     private static SettingsServer server;
 
-    /// <summary>A new run: fresh stored settings, the given language, the SDK stand-ins reset.</summary>
-    public static void Start(string lang = "en_US.UTF-8", string prefs = null, string serve = "online")
+    /// <summary>A new run: the given language, the SDK stand-ins reset, fresh stored settings unless kept.</summary>
+    public static void Start(string lang = "en_US.UTF-8", bool keepPrefs = false, string serve = "online")
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs ?? Path.GetTempFileName());
-        if (prefs == null)
+        var prefs = Path.Combine(AppContext.BaseDirectory, "playerprefs.json");
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        if (!keepPrefs)
         {
-            File.Delete(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE"));
+            File.Delete(prefs);
         }
         Environment.SetEnvironmentVariable("LANG", lang);
         Serve(serve);
