@@ -41,7 +41,7 @@ public static class Host
                 break;
             case "click":
                 Click(rest);
-                Engine.Frame();
+                Step();
                 break;
             case "move":
                 CnInputManager.SetAxis("Horizontal", Number(rest, 0));
@@ -53,12 +53,12 @@ public static class Host
                 break;
             case "key" when rest == "escape":
                 Engine.PressKey(KeyCode.Escape);
-                Engine.Frame();
+                Step();
                 break;
             case "pause":
             case "resume":
                 Engine.Pause(verb == "pause");
-                Engine.Frame();
+                Step();
                 break;
             case "screen":
                 Console.Write(Screen());
@@ -68,6 +68,17 @@ public static class Host
                 break;
         }
         return true;
+    }
+
+    /// <summary>One frame, and the first frame of a scene it loads, which runs its Start calls.</summary>
+    private static void Step()
+    {
+        var scene = Engine.SceneName;
+        Engine.Frame();
+        if (Engine.SceneName != scene)
+        {
+            Engine.Frame();
+        }
     }
 
     private static float Number(string text, int index)
