@@ -267,6 +267,7 @@ public static class GameScene
         var arrow = Build.Ui("LeaderArrow", canvas).AddComponent<LeaderArrowControl>();
         arrow.Arrow = Build.Ui("Arrow", arrow.transform).transform;
         arrow.Arrow.gameObject.AddComponent<Image>().sprite = new Sprite("arrow");
+        arrow.Arrow.gameObject.SetActive(false);
         controller.LeaderArrowControl = arrow;
 
         var healthBar = Build.Prefab("HealthBar", ui: true);

@@ -19,7 +19,7 @@ public class ScoreboardView : MonoBehaviour
         public Transform Target;
     }
 
-    private Record topRecord;
+    private Record topRecord = new Record { Id = -1 };
 
     private void Update()
     {

@@ -105,6 +105,14 @@ public class RulesTests
         board.RemoveScore(103);
         Engine.Frame();
         Assert.Equal("tie-new - 0.9m", board.scoreBars[0].Text.text);
+
+        var arrow = Play.All<LeaderArrowControl>().Single();
+        var fresh = new GameObject("Board").AddComponent<ScoreboardView>();
+        fresh.TopTankTargetReceiver = arrow;
+        var first = Play.Bots.Single(b => b.Level.Id == 0);
+        fresh.OnNewScore(first.Level);
+        Engine.Run(0.05f);
+        Assert.Same(first.transform, arrow.TargetTank);
     }
 
     [Fact]
