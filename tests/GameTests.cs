@@ -137,7 +137,7 @@ public class GameTests
         var names = new[] { "Health Regeneration", "Max Health", "Body Damage", "Bullet Speed", "Bullet Penetration", "Bullet Damage", "Reload", "Movement Speed" };
         foreach (var panel in Play.All<SkillsUpgradePanel>())
         {
-            var rows = panel.SkillsUpgradeParent.Cast<Transform>().Select(t => t.GetComponent<SkillUpgradeView>()).ToArray();
+            var rows = Enumerable.Range(0, panel.SkillsUpgradeParent.childCount).Select(i => panel.SkillsUpgradeParent.GetChild(i).GetComponent<SkillUpgradeView>()).ToArray();
             Assert.Equal(names, rows.Select(r => r.Name.text));
             Assert.All(rows, r => Assert.Equal(r.Skill.Color, r.ButtonImage.color));
             Assert.Equal("x5", panel.AvailableUpgrades.text);

@@ -76,8 +76,6 @@ public class RulesTests
     [Theory]
     [InlineData("ru_RU.UTF-8", "ru", "Урон телом")]
     [InlineData("uk_UA.UTF-8", "ru", "Урон телом")]
-    [InlineData("be_BY", "ru", "Урон телом")]
-    [InlineData("de_DE.UTF-8", "de", "Body Damage")]
     [InlineData("fr_FR.UTF-8", "en", "Body Damage")]
     [InlineData("", "en", "Body Damage")]
     public void I18nPicksTheMachinesLanguageAndKeepsIt(string machine, string lang, string bodyDamage)

@@ -7,8 +7,6 @@ namespace AppodealAds.Unity.Api
 {
     public static class Appodeal
     {
-        public const int INTERSTITIAL = 1;
-        public const int SKIPPABLE_VIDEO = 2;
         public const int REWARDED_VIDEO = 128;
 
         /// <summary>The ad types loaded, and the networks left out, since the last Reset.</summary>

@@ -8,8 +8,7 @@ namespace UnityEngine
 {
     public enum ForceMode2D
     {
-        Force,
-        Impulse
+        Force
     }
 
     public class Rigidbody2D : Component
@@ -22,14 +21,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Force)
-            {
-                this.force += force;
-            }
-            else
-            {
-                velocity += force / mass;
-            }
+            this.force += force;
         }
 
         internal void Step(float dt)
