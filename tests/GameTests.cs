@@ -222,6 +222,7 @@ public class GameTests
         Play.Game();
         var bot = Play.Bots.First(b => b.Type == TankType.Types.Simple && b.Level.CurrentLevel < 15);
         var hierarchy = new ClassHierarchy();
+        bot.TankView.GetComponent<RigidbodyProxy>().GetRigidbody();
         bot.Level.Score = 800;
         Assert.Contains(bot.Type, hierarchy.GetNextFor(TankType.Types.Simple));
         var first = bot.Type;
@@ -231,6 +232,12 @@ public class GameTests
         bot.Level.Score = 6200;
         Assert.Contains(bot.Type, hierarchy.GetNextFor(first));
         Assert.Same(bot, bot.TankView.GetComponent<TankControllerProxy>().GetTankController());
+
+        // The next bot gets the first class's view back from its pool, and with it its own body.
+        var before = Play.Bots;
+        before.First(b => b != bot).Health.ApplyDamage(1e6f);
+        var next = Play.Bots.Single(b => !before.Contains(b));
+        Assert.Same(next.GetComponent<Rigidbody2D>(), next.TankView.GetComponent<RigidbodyProxy>().GetRigidbody());
         Play.NoErrors();
     }
 
