@@ -40,15 +40,11 @@ namespace UnityEngine
             {
                 go.destroyed = true;
             }
-            gameObjects = new List<GameObject>();
-            behaviours = new List<Behaviour>();
-            coroutines = new List<Coroutine>();
-            toDestroy.Clear();
+            ClearScene();
             pressedKeys.Clear();
             keysDown.Clear();
             Printed.Clear();
             Errors.Clear();
-            Physics2D.Clear();
             pendingScene = null;
             SceneName = null;
             time = fixedTime = 0;
@@ -76,11 +72,7 @@ namespace UnityEngine
             {
                 DestroyNow(go);
             }
-            gameObjects = new List<GameObject>();
-            behaviours = new List<Behaviour>();
-            coroutines = new List<Coroutine>();
-            toDestroy.Clear();
-            Physics2D.Clear();
+            ClearScene();
             SceneName = name;
             loading = true;
             try
@@ -99,6 +91,15 @@ namespace UnityEngine
             {
                 Refresh(go);
             }
+        }
+
+        private static void ClearScene()
+        {
+            gameObjects = new List<GameObject>();
+            behaviours = new List<Behaviour>();
+            coroutines = new List<Coroutine>();
+            toDestroy.Clear();
+            Physics2D.Clear();
         }
 
         internal static void RequestScene(string name) => pendingScene = name;
