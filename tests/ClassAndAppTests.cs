@@ -77,7 +77,9 @@ public class ClassAndAppTests
         Play.Do("pause", "resume");
         Assert.Equal("game", Engine.SceneName);
         Play.Spawn();
-        Play.Do("pause");
+        Play.Do("pause", "wait 5");
+        Assert.Equal("game", Engine.SceneName);
+        Play.Do("resume");
         Assert.Equal("connecting", Engine.SceneName);
         Play.NoErrors();
     }

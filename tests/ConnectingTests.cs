@@ -81,6 +81,8 @@ public class ConnectingTests
         Assert.Equal(1, TuneSDK.Tune.Sessions);
         Play.Do("resume");
         Assert.Equal(2, TuneSDK.Tune.Sessions);
+        Play.Do("wait 3", "type Ann", "click OK", "pause", "resume");
+        Assert.Equal(3, TuneSDK.Tune.Sessions);
     }
 
     [Fact]

@@ -20,6 +20,7 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> pressedKeys = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static bool loading;
+        private static bool background;
         private static string pendingScene;
         internal static double time;
         internal static double fixedTime;
@@ -46,6 +47,7 @@ namespace UnityEngine
             Printed.Clear();
             Errors.Clear();
             pendingScene = null;
+            background = false;
             SceneName = null;
             time = fixedTime = 0;
             frameCount = 0;
@@ -239,9 +241,10 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => pressedKeys.Add(key);
 
-        /// <summary>The app going to the background (true) or coming back (false).</summary>
+        /// <summary>The app going to the background (true) or coming back (false); no frame runs while it is away.</summary>
         public static void Pause(bool paused)
         {
+            background = paused;
             foreach (var b in behaviours.ToList())
             {
                 if (b is MonoBehaviour && !b.destroyed && b.gameObject.activeInHierarchy)
@@ -258,11 +261,15 @@ namespace UnityEngine
             do
             {
                 Frame();
-            } while (time < end);
+            } while (!background && time < end);
         }
 
         public static void Frame()
         {
+            if (background)
+            {
+                return;
+            }
             Time.deltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
             time += Time.deltaTime;
             frameCount++;
