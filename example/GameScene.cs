@@ -297,11 +297,12 @@ public static class GameScene
         var menuButton = Build.Button("MenuButton", canvas, "Menu", null);
         UnityEditor.Events.UnityEventTools.AddBoolPersistentListener(menuButton.onClick, menu.SetActive, true);
 
-        var infoPool = Build.Object("BulletInfoPool").AddComponent<BetterObjectPool>();
-        infoPool.objectPrefab = bullet;
         var info = Build.Ui("PoolInfo", canvas);
         info.AddComponent<Text>();
-        info.AddComponent<ActiveInfoText>().currentPool = infoPool;
+        info.AddComponent<ActiveInfoText>();
+        var source = info.AddComponent<BulletPoolInfo>();
+        source.Pools = pools;
+        source.Bullet = bullet;
     }
 
     private static SkillsUpgradePanel SkillsPanel(string name, Transform canvas, GameObject rowPrefab)

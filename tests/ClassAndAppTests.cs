@@ -137,17 +137,16 @@ public class ClassAndAppTests
     }
 
     [Fact]
-    public void PoolInfoShowsItsPool()
+    public void PoolInfoShowsThePoolTheBulletsComeFrom()
     {
         Play.Game();
-        Assert.Contains("text Canvas/PoolInfo: Bullet: 0 in use, 0 free", Play.Screen);
-        var pool = Play.All<ActiveInfoText>().Single().currentPool;
-        var bullet = pool.GetInstanceFromPool();
-        Engine.Frame();
-        Assert.Contains("text Canvas/PoolInfo: Bullet: 1 in use, 0 free", Play.Screen);
-        pool.RemoveInstanceFromPool(bullet);
-        Engine.Frame();
-        Assert.Contains("text Canvas/PoolInfo: Bullet: 0 in use, 1 free", Play.Screen);
+        Play.Clear(Play.Spawn());
+        Play.Do("look 1 0", "wait 1", "look 0 0", "wait 0.1");
+        var live = Play.All<Bullet>().Length;
+        Assert.True(live > 0);
+        Assert.Contains("text Canvas/PoolInfo: Bullet: " + live + " in use, ", Play.Screen);
+        Play.Do("wait 5");
+        Assert.Contains("text Canvas/PoolInfo: Bullet: 0 in use, ", Play.Screen);
     }
 
     [Fact]
