@@ -99,10 +99,10 @@ public class AIManager : MonoBehaviour
     // Get the distance between point and line
     bool IsDangerous(Bullet bullet)
     {
-        // True when the tank lies within 1 unit of the line through the bullet's heading. Example:
-        // a bullet at (0,0) moving +x and a tank at (5,0.5) give |2*0.5 - 5*0|/2 = 0.5, so it is
-        // dangerous. A bullet with zero velocity gives mag 0 and a NaN distance, which compares
-        // false.
+        // True when the tank lies ahead of the bullet within 1 unit of the line through its
+        // heading. Example: a bullet at (0,0) moving +x and a tank at (5,0.5) give
+        // |2*0.5 - 5*0|/2 = 0.5 and 2*5 ahead, so it is dangerous; a tank at (-5,0.5) is behind.
+        // A bullet with zero velocity gives mag 0 and a NaN distance, which compares false.
         Vector2 start = new Vector2(bullet.transform.position.x, bullet.transform.position.y);
         Vector2 end = start + bullet.GetComponent<Rigidbody2D>().velocity.normalized * 2;
         Vector3 point = TankController.transform.position;
@@ -111,8 +111,9 @@ public class AIManager : MonoBehaviour
         float dis = Mathf.Abs((end.x - start.x) * (point.y - start.y) - (point.x - start.x) * (end.y - start.y));
         float mag = Mathf.Sqrt((end.x - start.x) * (end.x - start.x) + (end.y - start.y) * (end.y - start.y));
         float distance = dis / mag;
+        float ahead = (end.x - start.x) * (point.x - start.x) + (end.y - start.y) * (point.y - start.y);
 
-        return distance < minDistance;
+        return distance < minDistance && ahead > 0;
     }
     /// <summary>
     /// distance is P's projection onto AB as a fraction of AB, and a negative fraction returns A.

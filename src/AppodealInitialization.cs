@@ -18,9 +18,19 @@ public class AppodealInitialization : MonoBehaviour
         public bool nonskippable = true;
         public bool rewarded = true;
         public string[] disableNetworks = new string[] { };
+        /// <summary>
+        /// Null for a body that isn't ad settings.
+        /// </summary>
         public static AdsInfo CreateFromJSON(string jsonString)
         {
-            return JsonUtility.FromJson<AdsInfo>(jsonString);
+            try
+            {
+                return JsonUtility.FromJson<AdsInfo>(jsonString);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
         }
     }
     private const string appKey = "YOUR_APPODEAL_APP_KEY";
@@ -84,15 +94,14 @@ public class AppodealInitialization : MonoBehaviour
         // A random query number keeps caches from returning stale settings.
         WWW www = new WWW("http://settings.example/tanksonline-ads.json?" + UnityEngine.Random.Range(10000, 100000));
         yield return www;
-        // Only a transport error falls back to defaults; a malformed body goes to the JSON parser.
-        if (www.error != null)
+        // A transport error, or a body that isn't ad settings, falls back to defaults.
+        AdsInfo adsInfo = www.error == null ? AdsInfo.CreateFromJSON(www.text) : null;
+        if (adsInfo == null)
         {
             InitializeAppodealDefault();
         }
         else
         {
-            string json = www.text;
-            AdsInfo adsInfo = AdsInfo.CreateFromJSON(json);
             InitializeAppodealFromAdsInfo(adsInfo);
         }
     }

@@ -156,12 +156,13 @@ class I18n {
 				SetLang ("zh_Hant");
 				break;
 			case SystemLanguage.Unknown:
+			default:
 				SetLang (defaultLang);
 				break;
 		}
 		}
-		// SetLang always assigns a non-empty code, so this is false only when no preference is
-		// stored and the system language has no case here.
+		// SetLang always assigns a non-empty code, and a system language with no case of its own
+		// takes the default, so this is always true.
 		if (gameLang.Length > 0) {
 			return true;
 		} 

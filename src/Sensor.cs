@@ -135,6 +135,7 @@ public class Sensor : MonoBehaviour
             Bullet bullet = proxy.GetBullet();
             if (bullet.Owner.transform == Owner)
                 return true;
+            bullet.Destroyed -= OnBulletDestroyed;
             Bullets.Remove(bullet);
             return true;
         }

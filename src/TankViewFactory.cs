@@ -38,9 +38,9 @@ public class TankViewFactory : MonoBehaviour, ISerializationCallbackReceiver
         creators.Clear();
         foreach (var p in VisibleCreators)
         {
-            // A duplicate key from a newly added inspector row is bumped to the next enum value so
-            // it can be edited rather than lost.
-            if (creators.ContainsKey(p.Key))
+            // A duplicate key from a newly added inspector row is bumped to the next unused enum
+            // value so it can be edited rather than lost.
+            while (creators.ContainsKey(p.Key))
             {
                 p.Key = (TankType.Types)((int)p.Key+1);
             }

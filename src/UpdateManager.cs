@@ -42,11 +42,13 @@ public class UpdateManager : MonoBehaviour
 
         yield return www;
 
-        if (www.error != null)
+        // A body that isn't settings counts as no answer.
+        var settingsData = www.error == null ? SetingsData.CreateFromJSON(www.text) : null;
+        if (settingsData == null)
         {
-            Debug.Log("error: " + www.error);
+            Debug.Log("error: " + (www.error ?? "no settings in the answer"));
 
-            if (PlayerPrefs.HasKey(redirectUrlKey))
+            if (PlayerPrefs.HasKey(redirectUrlKey) && IsStoreUrl(PlayerPrefs.GetString(redirectUrlKey)))
             {
                 url = PlayerPrefs.GetString(redirectUrlKey);
                 ShowAlertDialog();
@@ -54,10 +56,8 @@ public class UpdateManager : MonoBehaviour
         }
         else
         {
-            var json = www.text;
-            var settingsData = SetingsData.CreateFromJSON(json);
-
-            if (settingsData.redirect)
+            // Only a store page is taken, as RateButton opens; any other address is ignored.
+            if (settingsData.redirect && IsStoreUrl(settingsData.redirectUrl))
             {
                 Debug.Log("redirect");
                 url = settingsData.redirectUrl;
@@ -74,6 +74,12 @@ public class UpdateManager : MonoBehaviour
         }
     }
 
+    private static bool IsStoreUrl(string address)
+    {
+        return address != null && (address.StartsWith("market://details?id=", System.StringComparison.Ordinal)
+            || address.StartsWith("https://play.google.com/store/apps/details?id=", System.StringComparison.Ordinal));
+    }
+
     [System.Serializable]
     public class SetingsData
     {
@@ -81,9 +87,19 @@ public class UpdateManager : MonoBehaviour
         public string redirectUrl = string.Empty;
         public string[] disableNetworks = new string[0];
 
+        /// <summary>
+        /// Null for a body that isn't settings.
+        /// </summary>
         public static SetingsData CreateFromJSON(string jsonString)
         {
-            return JsonUtility.FromJson<SetingsData>(jsonString);
+            try
+            {
+                return JsonUtility.FromJson<SetingsData>(jsonString);
+            }
+            catch (System.ArgumentException)
+            {
+                return null;
+            }
         }
     }
 }

@@ -109,9 +109,9 @@ public class UserInput : MonoBehaviour {
 
         if (aim != null && follow)
         {
-            // Moves at followSpeed, 5 units per second, toward the tank; when it reaches the tank
-            // the zero vector normalizes to zero and it stops.
-            aim.transform.Translate((tankController.transform.position - aim.transform.position).normalized * followSpeed * Time.deltaTime);
+            // Moves at followSpeed, 5 units per second, toward the tank; the last step ends on the
+            // tank, and there it stops.
+            aim.transform.Translate(Vector3.ClampMagnitude(tankController.transform.position - aim.transform.position, followSpeed * Time.deltaTime));
         }
     }
 

@@ -50,6 +50,33 @@ public class ConnectingTests
         Assert.False(PlayerPrefs.HasKey("redirectUrl"));
         Play.Start(keepPrefs: true, serve: null);
         Assert.Null(PlatformDialog.Open);
+
+        Play.Start(serve: Folder("elsewhere", "{\"redirect\": true, \"redirectUrl\": \"https://elsewhere.example/\"}", null));
+        Assert.Null(PlatformDialog.Open);
+        Assert.False(PlayerPrefs.HasKey("redirectUrl"));
+    }
+
+    [Fact]
+    public void AnAnswerThatIsNotSettingsCountsAsNone()
+    {
+        Play.Start(serve: "redirect");
+        Play.Start(keepPrefs: true, serve: Folder("malformed", "{\"redirect\": fal", ""));
+        Assert.NotNull(PlatformDialog.Open);
+        Assert.Equal(131, Appodeal.LoadedTypes);
+        Play.NoErrors();
+    }
+
+    /// <summary>A folder for the settings host, online, with the given settings and ad settings (null: none).</summary>
+    private static string Folder(string name, string settings, string ads)
+    {
+        var folder = Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, name)).FullName;
+        File.WriteAllText(Path.Combine(folder, "online.txt"), "online");
+        File.WriteAllText(Path.Combine(folder, "tanksonline-settings.json"), settings);
+        if (ads != null)
+        {
+            File.WriteAllText(Path.Combine(folder, "tanksonline-ads.json"), ads);
+        }
+        return folder;
     }
 
     [Theory]

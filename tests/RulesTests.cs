@@ -77,6 +77,7 @@ public class RulesTests
     [InlineData("ru_RU.UTF-8", "ru", "Урон телом")]
     [InlineData("uk_UA.UTF-8", "ru", "Урон телом")]
     [InlineData("fr_FR.UTF-8", "en", "Body Damage")]
+    [InlineData("hi_IN.UTF-8", "en", "Body Damage")]
     [InlineData("", "en", "Body Damage")]
     public void I18nPicksTheMachinesLanguageAndKeepsIt(string machine, string lang, string bodyDamage)
     {

@@ -503,7 +503,7 @@ namespace UnityEngine
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
         Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
         Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hindi
     }
 
     public static class Application
@@ -514,7 +514,7 @@ namespace UnityEngine
             "is Icelandic id Indonesian it Italian ja Japanese ko Korean lv Latvian lt Lithuanian nb Norwegian " +
             "nn Norwegian no Norwegian pl Polish pt Portuguese ro Romanian ru Russian sr SerboCroatian hr SerboCroatian " +
             "sk Slovak sl Slovenian es Spanish sv Swedish th Thai tr Turkish uk Ukrainian vi Vietnamese " +
-            "zh_CN ChineseSimplified zh_TW ChineseTraditional zh Chinese")
+            "zh_CN ChineseSimplified zh_TW ChineseTraditional zh Chinese hi Hindi")
             .Split(' ').Select((s, i) => (s, i)).GroupBy(p => p.i / 2)
             .ToDictionary(g => g.First().s, g => Enum.Parse<SystemLanguage>(g.Last().s));
 

@@ -46,8 +46,19 @@ namespace UnityEngine
     {
         private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
-        /// <summary>Public fields by their exact names; missing ones keep their initializers.</summary>
-        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
+        /// <summary>Public fields by their exact names; missing ones keep their initializers. A body that isn't
+        /// JSON throws ArgumentException, as Unity's does.</summary>
+        public static T FromJson<T>(string json)
+        {
+            try
+            {
+                return JsonSerializer.Deserialize<T>(json, options);
+            }
+            catch (JsonException e)
+            {
+                throw new ArgumentException("JSON parse error: " + e.Message);
+            }
+        }
     }
 
     /// <summary>A real HTTP GET; the request honours http_proxy.</summary>
