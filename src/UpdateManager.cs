@@ -56,7 +56,6 @@ public class UpdateManager : MonoBehaviour
         }
         else
         {
-            // Only a store page is taken, as RateButton opens; any other address is ignored.
             if (settingsData.redirect && IsStoreUrl(settingsData.redirectUrl))
             {
                 Debug.Log("redirect");
@@ -74,6 +73,9 @@ public class UpdateManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Only a store page is taken, as RateButton opens; any other address is ignored.
+    /// </summary>
     private static bool IsStoreUrl(string address)
     {
         return address != null && (address.StartsWith("market://details?id=", System.StringComparison.Ordinal)
