@@ -43,7 +43,7 @@ public class UpdateManager : MonoBehaviour
         yield return www;
 
         // A body that isn't settings counts as no answer.
-        var settingsData = www.error == null ? SetingsData.CreateFromJSON(www.text) : null;
+        var settingsData = www.error == null ? SettingsData.CreateFromJSON(www.text) : null;
         if (settingsData == null)
         {
             Debug.Log("error: " + (www.error ?? "no settings in the answer"));
@@ -83,7 +83,7 @@ public class UpdateManager : MonoBehaviour
     }
 
     [System.Serializable]
-    public class SetingsData
+    public class SettingsData
     {
         public bool redirect = false;
         public string redirectUrl = string.Empty;
@@ -92,11 +92,11 @@ public class UpdateManager : MonoBehaviour
         /// <summary>
         /// Null for a body that isn't settings.
         /// </summary>
-        public static SetingsData CreateFromJSON(string jsonString)
+        public static SettingsData CreateFromJSON(string jsonString)
         {
             try
             {
-                return JsonUtility.FromJson<SetingsData>(jsonString);
+                return JsonUtility.FromJson<SettingsData>(jsonString);
             }
             catch (System.ArgumentException)
             {
