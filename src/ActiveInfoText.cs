@@ -9,7 +9,7 @@ public class ActiveInfoText : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        myText = this.GetComponent<Text>() as Text;
+        myText = this.GetComponent<Text>();
 
 	}
 

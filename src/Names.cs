@@ -80,11 +80,9 @@ public class Names
             }
         }
 
-        string result;
         var index = indices[0];
         indices.RemoveAt(0);
-        result = nameList[index];
 
-        return result;
+        return nameList[index];
     }
 }

@@ -95,8 +95,6 @@ public class ScoreBarView : MonoBehaviour
 
     private int CalculatePercent(int score, int maxScore)
     {
-        float tmp = (float)score / (float)maxScore;
-        var percent = (int)(tmp * 100);
-        return percent;
+        return (int)((float)score / maxScore * 100);
     }
 }

@@ -42,7 +42,7 @@ public class TankViewFactory : MonoBehaviour, ISerializationCallbackReceiver
             // value so it can be edited rather than lost.
             while (creators.ContainsKey(p.Key))
             {
-                p.Key = (TankType.Types)((int)p.Key+1);
+                p.Key++;
             }
             creators[p.Key] = p.Creator;
         }

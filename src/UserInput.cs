@@ -49,7 +49,7 @@ public class UserInput : MonoBehaviour {
                 {
                     // Spawns the marker at the tank, set to drift back toward it until the stick
                     // moves it.
-                    aim = (GameObject)Instantiate(aimPrefab);
+                    aim = Instantiate(aimPrefab);
                     aim.transform.position = tankController.transform.position;
                     follow = true;
                 }
