@@ -83,14 +83,14 @@ public class Skills
 	/// </summary>
 	public void Init()
 	{
-		HealthRegeneration = new Skill(I18n.Get("health_regeneration"), 7, ColorFromHex("#eeb790"));
-		MaxHealth = new Skill(I18n.Get("max_health"), 7, ColorFromHex("#ec6cf0"));
-		BodyDamage = new Skill(I18n.Get("body_damage"), 7, ColorFromHex("#9a6cf0"));
-		BulletSpeed = new Skill(I18n.Get("bullet_speed"), 7, ColorFromHex("#6c96f0"));
-		BulletPenetration = new Skill(I18n.Get("bullet_penetration"), 7, ColorFromHex("#f0d96c"));
-		BulletDamage = new Skill(I18n.Get("bullet_damage"), 7, ColorFromHex("#f06c6c"));
-		Reload = new Skill(I18n.Get("reload"), 7, ColorFromHex("#96ee6a"));
-		MovementSpeed = new Skill(I18n.Get("movement_speed"), 7, ColorFromHex("#6cf0ec"));
+		HealthRegeneration = new Skill(I18n.Get("health_regeneration"), Steps, ColorFromHex("#eeb790"));
+		MaxHealth = new Skill(I18n.Get("max_health"), Steps, ColorFromHex("#ec6cf0"));
+		BodyDamage = new Skill(I18n.Get("body_damage"), Steps, ColorFromHex("#9a6cf0"));
+		BulletSpeed = new Skill(I18n.Get("bullet_speed"), Steps, ColorFromHex("#6c96f0"));
+		BulletPenetration = new Skill(I18n.Get("bullet_penetration"), Steps, ColorFromHex("#f0d96c"));
+		BulletDamage = new Skill(I18n.Get("bullet_damage"), Steps, ColorFromHex("#f06c6c"));
+		Reload = new Skill(I18n.Get("reload"), Steps, ColorFromHex("#96ee6a"));
+		MovementSpeed = new Skill(I18n.Get("movement_speed"), Steps, ColorFromHex("#6cf0ec"));
 
 		skills = new List<Skill>();
 		skills.Add(HealthRegeneration);
