@@ -85,8 +85,8 @@ public class AIManager : MonoBehaviour
                 // The path is always 2 units long in the bullet's heading, whatever its speed.
                 Vector2 bulletEnd = new Vector2(bullet.transform.position.x, bullet.transform.position.y) + bullet.GetComponent<Rigidbody2D>().velocity.normalized * 2;
                 Vector2 closestPoint = GetClosestPointOnLineSegment(bullet.transform.position, bulletEnd, TankController.transform.position);
-                Vector2 meTank = new Vector2(TankController.transform.position.x, TankController.transform.position.y);
-                dir += meTank - closestPoint;
+                Vector2 tankPosition = new Vector2(TankController.transform.position.x, TankController.transform.position.y);
+                dir += tankPosition - closestPoint;
             }
         }
 

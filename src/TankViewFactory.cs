@@ -27,24 +27,24 @@ public class TankViewFactory : MonoBehaviour, ISerializationCallbackReceiver
     public void OnBeforeSerialize()
     {
         VisibleCreators.Clear();
-        foreach (var ea in creators.Keys)
+        foreach (var type in creators.Keys)
         {
-            VisibleCreators.Add(new TypeCreator(ea, creators[ea]));
+            VisibleCreators.Add(new TypeCreator(type, creators[type]));
         }
     }
 
     public void OnAfterDeserialize()
     {
         creators.Clear();
-        foreach (var p in VisibleCreators)
+        foreach (var typeCreator in VisibleCreators)
         {
             // A duplicate key from a newly added inspector row is bumped to the next unused enum
             // value so it can be edited rather than lost.
-            while (creators.ContainsKey(p.Key))
+            while (creators.ContainsKey(typeCreator.Key))
             {
-                p.Key++;
+                typeCreator.Key++;
             }
-            creators[p.Key] = p.Creator;
+            creators[typeCreator.Key] = typeCreator.Creator;
         }
     }
 

@@ -36,7 +36,7 @@ public class TierUpgrader
         }
         Debug.Log("type changed " + TankController.Type);
     }
-    public void OnNewUpgrade(int av)
+    public void OnNewUpgrade(int available)
     {
         // Spends every available point, one random skill per point, until none remain.
         if (TankController.Level.AvailableUpgrades > 0)
